@@ -73,8 +73,8 @@ public class PizzaGameInGameController : MonoBehaviour
         int num = Mathf.Min(_clientPoints.Length, _maxClientNumber);
 
         //по количеству числа (num) активируем точки 
-        for (int i = 0; i < num; i ++)
-			_clientPoints[i].SetActive(true);
+        for (int i = 0; i < _clientPoints.Length; i ++)
+			_clientPoints[i].SetActive(i < num);
     }
 
 
