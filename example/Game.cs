@@ -205,7 +205,11 @@ public class Game
 			screen.Append (": ").Append (text.text);
 		Image image = gameObject.GetComponent<Image> ();
 		if (image != null)
-			screen.Append (' ').Append (image.color).AppendFormat (CultureInfo.InvariantCulture, " filled {0:0%}", image.fillAmount);
+		{
+			screen.Append (' ').Append (image.color);
+			if (image.fillAmount != 1.0f)
+				screen.AppendFormat (CultureInfo.InvariantCulture, " filled {0:0%}", image.fillAmount);
+		}
 		RectTransform rectTransform = gameObject.transform as RectTransform;
 		if (rectTransform != null && rectTransform.anchoredPosition.y != 0.0f)
 			screen.AppendFormat (CultureInfo.InvariantCulture, " moved to y {0:0}", rectTransform.anchoredPosition.y);

@@ -37,7 +37,8 @@ public class AchievementPanel : MonoBehaviour, IPointerClickHandler
             {
                 rewardButton.gameObject.SetActive(true);
                 rewardButton.GetComponentInChildren<Text>().text = "+" + ach.RewardedGold;
-                // A new listener is added on every Setup call.
+                // The listeners of earlier Setup calls are cleared, so one click pays once.
+                rewardButton.onClick.RemoveAllListeners();
                 rewardButton.onClick.AddListener( () =>
                 {
                     // The reward is marked received before gold is added. A levelled achievement
