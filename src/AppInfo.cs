@@ -5,15 +5,9 @@ using UnityEngine;
 /// </summary>
 public class AppInfo : MonoBehaviour
 {
-	bool _pause;
 	public bool Pause
 	{
-		get { return _pause; }
-		set
-		{
-			_pause = value;
-			Time.timeScale = _pause ? 0.0f : 1.0f;
-		}
+		set { Time.timeScale = value ? 0.0f : 1.0f; }
 	}
 
 	public static AppInfo Instance;
