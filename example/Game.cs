@@ -143,8 +143,8 @@ public class Game
 		float seconds;
 		if (Buttons.TryGetValue (verb, out buttonName) || verb == "claim")
 		{
-			GameObject panel = Find ("Achievement " + argument);
-			GameObject button = verb == "claim" ? (panel == null ? null : panel.GetComponent<AchievementPanel> ().rewardButton.gameObject) : Find (buttonName);
+			GameObject panel = verb == "claim" ? Find ("Achievement " + argument) : null;
+			GameObject button = panel != null ? panel.GetComponent<AchievementPanel> ().rewardButton.gameObject : Find (buttonName);
 			if (button == null || !button.activeInHierarchy || (verb == "ride" && Find ("Ride lock").activeSelf))
 				return "That button is not on the screen.";
 			button.GetComponent<Button> ().onClick.Invoke ();
