@@ -70,7 +70,7 @@ public class AchievementPanel : MonoBehaviour, IPointerClickHandler
             float percent = (float)ach.CurrentProgress / ach.MaxProgress * 100;
             // The percentage is clamped, since progress can exceed the target, e.g. 7 of 5 shows
             // 100 %.
-            progressText.text = string.Format("{0} %", Mathf.Clamp((int)percent, 0, 100));
+            progressText.text = string.Format("{0} %", (int)Mathf.Clamp(percent, 0, 100));
         }
     }
 

@@ -55,9 +55,11 @@ public class PizzaGameGarageUI : MonoBehaviour {
 	//покачивание кнопкой (тряска), если на кнопку жмут, а денег не хватает
 	public void ShakeLockButton()
 	{
+		// A tap during the shake is ignored, so the shake starts from the resting Y.
+		if (LeanTween.isTweening (_lockButton))
+			return;
 		float posY =_lockButton.GetComponent<RectTransform> ().anchoredPosition.y;
-		// Moves the button 30 units down and back three times. The start Y is read each call, so a
-		// second tap during the shake starts from the shifted position.
+		// Moves the button 30 units down and back three times.
 		LeanTween.moveY(_lockButton.GetComponent<RectTransform>(),posY-30.0f,0.15f).setEase(LeanTweenType.easeInBack).setLoopPingPong(3);
 	}
 

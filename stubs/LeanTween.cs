@@ -1,4 +1,4 @@
-// Stand-in for LeanTween, the outside tweening library, which no registry here serves: moveY on a RectTransform,
+// Stand-in for LeanTween, the outside tweening library, which no registry here serves: moveY on a RectTransform, isTweening,
 // the easeInBack ease and ping-pong loops, played frame by frame by a runner object in the scene.
 using System.Collections.Generic;
 using UnityEngine;
@@ -26,6 +26,11 @@ public class LeanTween : MonoBehaviour
 		return tween;
 	}
 
+	public static bool isTweening (GameObject gameObject)
+	{
+		return _tweens.Exists (tween => tween.gameObject == gameObject);
+	}
+
 	void Update ()
 	{
 		_tweens.RemoveAll (tween => tween.Step (Time.deltaTime));
@@ -39,6 +44,8 @@ public class LTDescr
 	float _elapsed;
 	int _legs = 1;
 	LeanTweenType _ease;
+
+	internal GameObject gameObject { get { return _rectTransform.gameObject; } }
 
 	internal LTDescr (RectTransform rectTransform, float to, float time)
 	{

@@ -39,7 +39,10 @@ namespace UnityEngine.UI
 	public class Image : MonoBehaviour
 	{
 		public Color color = new Color (1.0f, 1.0f, 1.0f);
-		public float fillAmount = 1.0f;
+		float _fillAmount = 1.0f;
+
+		// Kept within 0 to 1, as the engine does.
+		public float fillAmount { get { return _fillAmount; } set { _fillAmount = System.Math.Clamp (value, 0.0f, 1.0f); } }
 	}
 
 	public class Button : MonoBehaviour

@@ -272,6 +272,11 @@ namespace UnityEngine
 		{
 			return Math.Clamp (value, min, max);
 		}
+
+		public static float Clamp (float value, float min, float max)
+		{
+			return Math.Clamp (value, min, max);
+		}
 	}
 
 	public static class Random
