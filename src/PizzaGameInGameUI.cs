@@ -16,11 +16,11 @@ public class PizzaGameInGameUI : MonoBehaviour
 	[SerializeField] GameObject _downPanel;
 
     //шаблоны для вывода данных на UI
-	const string sTamplate1 = "{0} : {1}";
-	const string sTamplate2 = "00";
+	const string sTimerTemplate = "{0} : {1}";
+	const string sTwoDigitTemplate = "00";
 
 	//сохранения данных о минутах/секундах, для обновления таймера на UI
-	int _lastMinuts;
+	int _lastMinutes;
     int _lastSeconds;
 
     bool _showDownText;//если true, то отображаем внизу игрового UI системное сооб.
@@ -80,20 +80,20 @@ public class PizzaGameInGameUI : MonoBehaviour
         //если активна панель таймера, то ...
         if(_timerPanel.gameObject.activeSelf)
 		{
-			//получем данные о оставшемся времени и приравниваем его к переменным _lastMinuts и _lastSeconds
-			TimeSpan spanTiemr = TimeSpan.FromSeconds(_inGameController.CurrentTimer);
+			//получем данные о оставшемся времени и приравниваем его к переменным _lastMinutes и _lastSeconds
+			TimeSpan spanTimer = TimeSpan.FromSeconds(_inGameController.CurrentTimer);
 
             bool check = false;
             // Updates the text only when minutes or seconds change. A minute change wins for that
             // frame, and the seconds are caught on the next frame.
-            if (_lastMinuts != spanTiemr.Minutes)
+            if (_lastMinutes != spanTimer.Minutes)
 			{
-                _lastMinuts = spanTiemr.Minutes;
+                _lastMinutes = spanTimer.Minutes;
                 check = true;
             }
-            else if (_lastSeconds != spanTiemr.Seconds)
+            else if (_lastSeconds != spanTimer.Seconds)
 			{
-                _lastSeconds = spanTiemr.Seconds;
+                _lastSeconds = spanTimer.Seconds;
                 check = true;
             }
 
@@ -102,9 +102,9 @@ public class PizzaGameInGameUI : MonoBehaviour
 			{
 				// Example: 125.4 s gives "02 : 05". Minutes above 59 roll into hours and are not
 				// shown.
-				_timerText.text = string.Format(sTamplate1, 
-					spanTiemr.Minutes.ToString(sTamplate2), 
-					spanTiemr.Seconds.ToString(sTamplate2));
+				_timerText.text = string.Format(sTimerTemplate, 
+					spanTimer.Minutes.ToString(sTwoDigitTemplate), 
+					spanTimer.Seconds.ToString(sTwoDigitTemplate));
 			}
         }
     }
