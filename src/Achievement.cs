@@ -40,7 +40,7 @@ public class Achievement
     [XmlIgnore] public bool rewardReceived
     {
         // A missing key means the reward has not been received yet.
-        get { return PlayerPrefs.GetInt("AchReward_" + id, 0) == 0 ? false : true; }
+        get { return PlayerPrefs.GetInt("AchReward_" + id, 0) != 0; }
         set { PlayerPrefs.SetInt("AchReward_" + id, value ? 1 : 0); }
     }
 
