@@ -42,7 +42,7 @@ namespace UnityEngine.UI
 		float _fillAmount = 1.0f;
 
 		// Kept within 0 to 1, as the engine does.
-		public float fillAmount { get { return _fillAmount; } set { _fillAmount = System.Math.Clamp (value, 0.0f, 1.0f); } }
+		public float fillAmount { get { return _fillAmount; } set { _fillAmount = Mathf.Clamp (value, 0.0f, 1.0f); } }
 	}
 
 	public class Button : MonoBehaviour
